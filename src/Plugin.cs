@@ -14,7 +14,7 @@ using UnityEngine;
 using UnityEngine.Networking;
 
 namespace WochenendeAbflug {
-    [BepInPlugin("local.wochenendeabflug", "Wochenende Abflug", "1.0.1")]
+    [BepInPlugin(Id, "Wochenende Abflug", "1.0.1")]
     public sealed class Plugin : BaseUnityPlugin {
         internal const string Id = "local.wochenendeabflug";
         AudioClip departureClip;
