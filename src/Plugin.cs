@@ -38,8 +38,7 @@ namespace WochenendeAbflug {
             // Created on the first departure and reused after that; later departures only reparent
             // it.
             if (!departureSource) {
-                var go = new GameObject("WochenendeAbflug");
-                departureSource = go.AddComponent<AudioSource>();
+                departureSource = new GameObject("WochenendeAbflug").AddComponent<AudioSource>();
                 departureSource.playOnAwake = false;
                 departureSource.loop = false;
                 // Fully 3D: full volume within 6 units, fading linearly to silence at 40.
